@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using AstroburnWPF.Preferences;
 
 namespace AstroburnWPF.MainWindow
 {
@@ -14,6 +15,11 @@ namespace AstroburnWPF.MainWindow
         public AbLiteHelpContextMenu()
         {
             InitializeComponent();
+        }
+
+        private void Preferences_OnClick(object sender, RoutedEventArgs e)
+        {
+            new PreferencesWindow(Application.Current.MainWindow).ShowDialog();
         }
     }
 }

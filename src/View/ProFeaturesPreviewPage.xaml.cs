@@ -1,0 +1,10 @@
+namespace AstroburnWPF.View
+{
+	public partial class ProFeaturesPreviewPage
+	{
+		public ProFeaturesPreviewPage()
+		{
+			InitializeComponent();
+		}
+	}
+}
