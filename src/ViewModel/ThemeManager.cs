@@ -61,15 +61,21 @@ namespace AstroburnWPF.ViewModel
                 _theme = Application.LoadComponent(lastUsedThemeUri) as ResourceDictionary;
             }
 
-            // Index 2 of MergedDictionaries is treated as the theme slot: when more than two
-            // dictionaries exist and the names differ, the theme is replaced in place, otherwise
-            // it is appended.
+            // Index 2 of MergedDictionaries is treated as the theme slot: an active theme of the
+            // same name is kept; otherwise, when more than two dictionaries exist, the theme is
+            // replaced in place, else it is appended.
             if (_theme != null)
             {
                 // Find the already loaded theme name (if any found)
                 string _previousThemeName = ((FrameworkElement)Application.Current.TryFindResource("ThemeName")).Name;
                 // Find the about to be loaded theme name
                 string _newThemeName = ((FrameworkElement)_theme["ThemeName"]).Name;
+
+                // the theme is already active: nothing to do
+                if (_previousThemeName == _newThemeName)
+                {
+                    return;
+                }
 
                 // if themes are NOT the same remove previous one
                 if (Application.Current.Resources.MergedDictionaries.Count > 2 && (_previousThemeName != _newThemeName))
