@@ -5,13 +5,10 @@
  * restore and the base window.
  */
 using System.Windows;
-using System.Windows.Controls;
 using DotNetCommon;
 using DotNetCommon.Utils;
-using DotNetCommon.View;
 using DotNetCommon.ViewModel.Base;
 using DotNetCommon.ViewModel.Wizards.Base;
-using DotNetCommon.ViewModel.Wizards.Pages.Base;
 using System.Windows.Controls.Primitives;
 using System.Threading;
 
@@ -97,7 +94,7 @@ namespace AstroburnWPF.MainWindow
 			BaseApp.NextPressed = true;
 			BaseApp.PreviousPressed = false;
 			// ReSharper disable once PossibleNullReferenceException
-			if (((ViewModelPair<UserControl, DTWizardPageBaseVM>)BaseMainWindowVM.WizardHost.CurrentWizard.CurrentPage).Model.MoveNextPageCommandExecute())
+			if (BaseMainWindowVM.WizardHost.CurrentWizard.CurrentPage.Model.MoveNextPageCommandExecute())
 			{
 				// When the page's move-next command returns true, the wizard shows its progress
 				// page.

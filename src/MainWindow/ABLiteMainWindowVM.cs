@@ -301,7 +301,7 @@ namespace AstroburnWPF.MainWindow
             ProFeaturesPreviewPage = proFeaturesPageUC;
             base.CurrentContent = proFeaturesPageUC;
             base.WizardHost = new ABLiteWizardHost();
-            ((NotifyPropertyChangedObject)this.WizardHost).PropertyChanged += OnWizardHostPropertyChanged;
+            this.WizardHost.PropertyChanged += OnWizardHostPropertyChanged;
         }
 
         /// <summary>
