@@ -56,7 +56,7 @@ namespace AstroburnWPF.MainWindow
             // The wizard panel is hidden before showing the preview page; firing WizardChanged
             // with null tells listeners no wizard is active.
             HideWizard(false);
-            this.CurrentContent = ProFeaturesPreviewPage;
+            this.CurrentContent = _proFeaturesPreviewPage;
             EventAggregator.FireWizardChanged(null);
         }
         private bool ProButtonCanExecute()
@@ -296,10 +296,8 @@ namespace AstroburnWPF.MainWindow
             _isVisibleMainWindow = true;
             // The app starts on the Pro preview page; the wizard host is created after
             // CurrentContent is set.
-            var start = new ProFeaturesPreviewPage();
-            UserControl proFeaturesPageUC = start;
-            ProFeaturesPreviewPage = proFeaturesPageUC;
-            base.CurrentContent = proFeaturesPageUC;
+            _proFeaturesPreviewPage = new ProFeaturesPreviewPage();
+            base.CurrentContent = _proFeaturesPreviewPage;
             base.WizardHost = new ABLiteWizardHost();
             this.WizardHost.PropertyChanged += OnWizardHostPropertyChanged;
         }
@@ -329,7 +327,7 @@ namespace AstroburnWPF.MainWindow
 
         #endregion End : Constructors + de-constructors +LoadVM
         #region User controls
-        private UserControl ProFeaturesPreviewPage;
+        private UserControl _proFeaturesPreviewPage;
         #endregion
     }
 }

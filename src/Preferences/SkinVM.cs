@@ -77,11 +77,7 @@ namespace AstroburnWPF.Preferences
             // Uri must be set first because LoadComponent reads it; a null or unresolvable URI
             // throws here.
             Uri = uri;
-            ResourceDictionary _tempDict = null;
-            _tempDict = Application.LoadComponent(Uri) as ResourceDictionary;
-
-            // Set SkinDictionary
-            SkinDictionary = _tempDict;
+            SkinDictionary = Application.LoadComponent(Uri) as ResourceDictionary;
             // The theme dictionary must define "Preview" and "ThemeName"; a missing or
             // non-FrameworkElement ThemeName makes this line throw.
             Preview = SkinDictionary["Preview"] as ImageSource;

@@ -33,7 +33,7 @@ namespace AstroburnWPF.ViewModel
         public void SetTheme()
         {
             // Load last used theme; nothing to do when there is none
-            Uri lastUsedThemeUri = BaseApp.UserPreferencesManager.CurrentThemeUri ?? null;
+            Uri lastUsedThemeUri = BaseApp.UserPreferencesManager.CurrentThemeUri;
             // A null saved URI leaves the merged dictionaries untouched, so the theme declared in
             // application resources stays active.
             if (lastUsedThemeUri == null)
