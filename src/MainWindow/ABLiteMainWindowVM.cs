@@ -15,7 +15,7 @@ namespace AstroburnWPF.MainWindow
 {
     public class ABLiteMainWindowVM : BaseMainWindowVM
     {
-        #region Properties
+        #region Commands
         private RelayCommand _filesButton;
         public ICommand FilesButtonCommand
         {
@@ -123,7 +123,7 @@ namespace AstroburnWPF.MainWindow
 
         #region TrayIcon
 
-        private ObservableCollection<ImageSource> _minimizeToTrayAnimatediconCollection;
+        private ObservableCollection<ImageSource> _minimizeToTrayAnimatedIconCollection;
 
         /// <summary>
         /// Animated tray icon source collection.
@@ -132,23 +132,23 @@ namespace AstroburnWPF.MainWindow
         {
             get
             {
-                if (_minimizeToTrayAnimatediconCollection == null) CreateMinimizeToTrayAnimatedIconCollection();
-                return _minimizeToTrayAnimatediconCollection;
+                if (_minimizeToTrayAnimatedIconCollection == null) CreateMinimizeToTrayAnimatedIconCollection();
+                return _minimizeToTrayAnimatedIconCollection;
             }
             set
             {
-                if (_minimizeToTrayAnimatediconCollection == value)
+                if (_minimizeToTrayAnimatedIconCollection == value)
                 {
                     return;
                 }
 
-                _minimizeToTrayAnimatediconCollection = value;
+                _minimizeToTrayAnimatedIconCollection = value;
                 OnPropertyChanged("MinimizeToTrayAnimatedIconCollection");
             }
         }
         private void CreateMinimizeToTrayAnimatedIconCollection()
         {
-            _minimizeToTrayAnimatediconCollection = new ObservableCollection<ImageSource>();
+            _minimizeToTrayAnimatedIconCollection = new ObservableCollection<ImageSource>();
 
             // Loads resources TrayAnimationIcon1, TrayAnimationIcon2 and so on until the first
             // gap; at most 99 frames. With 12 defined frames the loop stops at i = 13.
@@ -158,7 +158,7 @@ namespace AstroburnWPF.MainWindow
                 // Numbering must be contiguous: a missing index ends the sequence even if
                 // higher-numbered frames exist.
                 if (image == null) break;
-                _minimizeToTrayAnimatediconCollection.Add(image);
+                _minimizeToTrayAnimatedIconCollection.Add(image);
             }
         }
         #endregion End : TrayIcon

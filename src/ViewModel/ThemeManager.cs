@@ -43,10 +43,10 @@ namespace AstroburnWPF.ViewModel
 
             // Stays null if the loaded component is not a ResourceDictionary; then nothing is
             // merged.
-            ResourceDictionary _theme = null;
+            ResourceDictionary theme = null;
             try
             {
-                _theme = Application.LoadComponent(lastUsedThemeUri) as ResourceDictionary;
+                theme = Application.LoadComponent(lastUsedThemeUri) as ResourceDictionary;
             }
             catch (System.IO.IOException) // ignore/suppress exception
             {
@@ -58,35 +58,35 @@ namespace AstroburnWPF.ViewModel
                 {
                     lastUsedThemeUri = new Uri(themeUri.DefaultValue as string, UriKind.Relative);
                 }
-                _theme = Application.LoadComponent(lastUsedThemeUri) as ResourceDictionary;
+                theme = Application.LoadComponent(lastUsedThemeUri) as ResourceDictionary;
             }
 
             // Index 2 of MergedDictionaries is treated as the theme slot: an active theme of the
             // same name is kept; otherwise, when more than two dictionaries exist, the theme is
             // replaced in place, else it is appended.
-            if (_theme != null)
+            if (theme != null)
             {
                 // Find the already loaded theme name (if any found)
-                string _previousThemeName = ((FrameworkElement)Application.Current.TryFindResource("ThemeName")).Name;
+                string previousThemeName = ((FrameworkElement)Application.Current.TryFindResource("ThemeName")).Name;
                 // Find the about to be loaded theme name
-                string _newThemeName = ((FrameworkElement)_theme["ThemeName"]).Name;
+                string newThemeName = ((FrameworkElement)theme["ThemeName"]).Name;
 
                 // the theme is already active: nothing to do
-                if (_previousThemeName == _newThemeName)
+                if (previousThemeName == newThemeName)
                 {
                     return;
                 }
 
                 // if themes are NOT the same remove previous one
-                if (Application.Current.Resources.MergedDictionaries.Count > 2 && (_previousThemeName != _newThemeName))
+                if (Application.Current.Resources.MergedDictionaries.Count > 2 && (previousThemeName != newThemeName))
                 {
                     // Replacing rather than adding keeps a single theme slot, so lookups do not
                     // resolve against a stale theme.
-                    Application.Current.Resources.MergedDictionaries[2] = _theme;
+                    Application.Current.Resources.MergedDictionaries[2] = theme;
                     return;
                 }
 
-                Application.Current.Resources.MergedDictionaries.Add(_theme);
+                Application.Current.Resources.MergedDictionaries.Add(theme);
             }
         }
     }
