@@ -77,8 +77,8 @@ namespace AstroburnWPF.ViewModel
                     return;
                 }
 
-                // if themes are NOT the same remove previous one
-                if (Application.Current.Resources.MergedDictionaries.Count > 2 && (previousThemeName != newThemeName))
+                // otherwise replace the previous one
+                if (Application.Current.Resources.MergedDictionaries.Count > 2)
                 {
                     // Replacing rather than adding keeps a single theme slot, so lookups do not
                     // resolve against a stale theme.
